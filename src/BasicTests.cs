@@ -40,5 +40,21 @@ namespace Da
         ++index;
       }
     }
+
+    /// <summary>
+    /// Tests that a project's XER code parses back to exactly that project.
+    /// </summary>
+    public static void testThatProjectInfoRoundTrips(Primavera.ProjectInfo pinfo)
+    {
+      string xerFile = Path.GetTempFileName();
+      File.WriteAllText(xerFile, $"ERMHDR\n%T\tPROJECT\n%F\t{string.Join("\t", pinfo.fields)}\n%R\t{string.Join("\t", pinfo.values)}");
+      FSharpResult<Primavera.XerFileProjects, Primavera.XerParser.ParseProjectInfosError> reparsed =
+        Primavera.XerParser.ParseProjectInfos(FSharpValueOption<System.Text.Encoding>.ValueNone, xerFile);
+      File.Delete(xerFile);
+      if (reparsed.IsError || !reparsed.ResultValue.Equals(new Primavera.XerFileProjects(new[] { pinfo })))
+      {
+        throw new Exception("project doesn't round-trip: " + pinfo);
+      }
+    }
   }
 }
